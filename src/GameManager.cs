@@ -245,7 +245,7 @@ public class GameManager : MonoBehaviour {
         if (admob) {
             admob.OnRewardCompleted += AdmobRewardCompleted;
             admob.OnRewardClosed += AdmobRewardClosed;
-            admob.OnRewardClosed += AdmobRewardAvailable;
+            admob.OnRewardAvailable += AdmobRewardAvailable;
         }
         if (!isIntroFirst)
         {
@@ -607,8 +607,8 @@ public class GameManager : MonoBehaviour {
                 AddToList("Graham Gooch", "Sunil Gavaskar", "Brian Lara", "Don Bradman");
                 AddToList("Sunil Gavaskar", "Don Bradman", "Kumar Sangakkara", "Hanif Mohammad");
                 AddToList("V. V. S. Laxman", "Mohamed Yusuf", "Rahul Dravid", "Steve Waugh");
-                CurrentString = new string[level6international.Length];
-                CurrentString = level6international;
+                CurrentString = new string[level5international.Length];
+                CurrentString = level5international;
                 Currentlevelstring = new string[international_answer5lvl.Length];
                 Currentlevelstring = international_answer5lvl;
                 break;
@@ -625,8 +625,8 @@ public class GameManager : MonoBehaviour {
                 AddToList("Pear", "Apple", "Mango", "Grapes");
                 AddToList("M Muralitharan", "SK Warne", "A Kumble", "GD McGrath");
                 AddToList("Charlie II", "Edward IV", "Charles I", "Edward V");
-                CurrentString = new string[level7international.Length];
-                CurrentString = level7international;
+                CurrentString = new string[level6international.Length];
+                CurrentString = level6international;
                 Currentlevelstring = new string[international_answer6lvl.Length];
                 Currentlevelstring = international_answer6lvl;
                 break;

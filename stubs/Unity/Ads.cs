@@ -172,22 +172,25 @@ namespace GoogleMobileAds.Api
 }
 
 /// <summary>
-/// Stand-in for the AppLovin SDK: ready flags per ad kind, events sent to the listener object by name.
+/// Stand-in for the AppLovin SDK: loads need InitializeSdk first; ready flags per ad kind; events
+/// are sent to the listener object by name.
 /// </summary>
 public static class AppLovin
 {
     static string listener;
-    static bool interstitialReady, rewardedReady;
+    static bool initialized, interstitialReady, rewardedReady;
 
     internal static void Reset()
     {
         listener = null;
+        initialized = false;
         interstitialReady = false;
         rewardedReady = false;
     }
 
     public static void InitializeSdk()
     {
+        initialized = true;
         Debug.Log("AppLovin SDK initialized");
     }
 
@@ -198,6 +201,7 @@ public static class AppLovin
 
     public static void PreloadInterstitial()
     {
+        RequireInit();
         UnityHost.Later(() => interstitialReady = true);
     }
 
@@ -216,6 +220,7 @@ public static class AppLovin
 
     public static void LoadRewardedInterstitial()
     {
+        RequireInit();
         UnityHost.Later(() => rewardedReady = true);
     }
 
@@ -235,6 +240,12 @@ public static class AppLovin
             Send("REWARDAPPROVEDINFO");
             Send("HIDDENREWARDED");
         });
+    }
+
+    static void RequireInit()
+    {
+        if (!initialized)
+            throw new InvalidOperationException("AppLovin SDK is not initialized");
     }
 
     static void Send(string ev)

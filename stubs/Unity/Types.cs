@@ -106,9 +106,16 @@ namespace UnityEngine
             get { return Environment.GetEnvironmentVariable("APP_IDENTIFIER") ?? "com.example.cricketquiz"; }
         }
 
+        /// <summary>
+        /// Reachable when this machine has a network, or when GAME_SERVER routes the game's hosts to it.
+        /// </summary>
         public static NetworkReachability internetReachability
         {
-            get { return NetworkInterface.GetIsNetworkAvailable() ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable; }
+            get
+            {
+                bool routed = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER"));
+                return NetworkInterface.GetIsNetworkAvailable() || routed ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
+            }
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ public class ServerTests
 {
     static string NewId()
     {
-        return Guid.NewGuid().ToString("N").Substring(0, 12);
+        return System.Random.Shared.NextInt64(100000000000, 999999999999).ToString();
     }
 
     static string Row(string id)

@@ -1,8 +1,11 @@
 // Stand-in for the Facebook Unity SDK (Facebook.Unity), not the SDK: no Facebook service is
 // reached. The signed-in user comes from FB_USER_ID, FB_USER_NAME and FB_USER_EMAIL; with no
-// FB_USER_ID the login is cancelled. Callbacks arrive on a later frame.
+// FB_USER_ID the login is cancelled, with no FB_USER_EMAIL the user gives no email. User ids are
+// numbers: a picture of any other id fails, as for an account that does not exist. Callbacks
+// arrive on a later frame.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -89,7 +92,7 @@ namespace Facebook.Unity
 
         /// <summary>
         /// Answers "/me?fields=..." with the signed-in user's fields and "id/picture?..." with a
-        /// blank 128x128 picture.
+        /// blank 128x128 picture, or an error when the id is not a number.
         /// </summary>
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
         {
@@ -106,14 +109,24 @@ namespace Facebook.Unity
                     result.ResultDictionary = new Dictionary<string, object>
                     {
                         { "id", AccessToken.CurrentAccessToken.UserId },
-                        { "name", Environment.GetEnvironmentVariable("FB_USER_NAME") ?? string.Empty },
-                        { "email", Environment.GetEnvironmentVariable("FB_USER_EMAIL") ?? string.Empty }
+                        { "name", Environment.GetEnvironmentVariable("FB_USER_NAME") ?? string.Empty }
                     };
+                    string email = Environment.GetEnvironmentVariable("FB_USER_EMAIL");
+                    if (!string.IsNullOrEmpty(email))
+                        result.ResultDictionary.Add("email", email);
                 }
                 else if (path.EndsWith("/picture"))
                 {
-                    result.Texture = new Texture2D(128, 128);
-                    result.Texture.name = "picture of " + path.Substring(0, path.Length - 8);
+                    string id = path.Substring(0, path.Length - 8);
+                    if (id.All(char.IsDigit))
+                    {
+                        result.Texture = new Texture2D(128, 128);
+                        result.Texture.name = "picture of " + id;
+                    }
+                    else
+                    {
+                        result.Error = "(#803) no user with the id " + id;
+                    }
                 }
                 else
                 {

@@ -61,9 +61,12 @@ public class EvlaRixPromoBanner : MonoBehaviour {
             Debug.Log("callser " + serverURL);
             StartCoroutine(GetText(serverURL));
         }
+        else if (gameIDs.Count == 0) {
+            transform.localScale = new Vector3(1, 1, 1);
+            transform.GetChild(0).GetComponent<Animator>().Play("scaleup");
+        }
         else {
-            // Random.Range with ints excludes the upper bound, so idx stays inside the list; an
-            // empty list makes gameIDs[idx] throw.
+            // Random.Range with ints excludes the upper bound, so idx stays inside the list.
             int idx = Random.Range(0, gameIDs.Count);
             redirectGameId = gameIDs[idx];
             Texture2D text = null;
@@ -99,8 +102,11 @@ public class EvlaRixPromoBanner : MonoBehaviour {
                     gameIDs.Add(parseData["gamelist"][i]);
                 }
 
-                // If the config lists only this game or nothing, gameIDs is empty and indexing
-                // throws.
+                // If the config lists only this game or nothing, the popup shows with no game.
+                if (gameIDs.Count == 0) {
+                    callServer();
+                    yield break;
+                }
                 int idx = Random.Range(0, gameIDs.Count);
                 redirectGameId = gameIDs[idx];
                 StartCoroutine(LoadImage(redirectGameId));
@@ -116,6 +122,13 @@ public class EvlaRixPromoBanner : MonoBehaviour {
             yield return null;
         }
 
+        // A failed download closes the popup and caches nothing, like a failed config fetch.
+        if (!string.IsNullOrEmpty(www.error)) {
+            gameObject.SetActive(false);
+            www.Dispose();
+            yield break;
+        }
+
         Debug.Log(www.texture.name + ":" + www.url);
         Texture2D temp = null;
         // Only the first texture for an id is cached; a later download for the same id is shown
@@ -127,6 +140,7 @@ public class EvlaRixPromoBanner : MonoBehaviour {
         transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100);
         transform.localScale = new Vector3(1, 1, 1);
         transform.GetChild(0).GetComponent<Animator>().Play("scaleup");
+        www.Dispose();
     }
 
     public void onGoToGame() {

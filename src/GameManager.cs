@@ -197,7 +197,8 @@ public class GameManager : MonoBehaviour {
             fbName = result.ResultDictionary["name"].ToString();
             fb_text.text = fbName;
             fbId = result.ResultDictionary["id"].ToString();
-            fbEmail = result.ResultDictionary["email"].ToString();
+            object email = null;
+            fbEmail = result.ResultDictionary.TryGetValue("email", out email) ? email.ToString() : string.Empty;
             USERDATA.fbId = fbId;
             USERDATA.name = fbName;
             USERDATA.emailId = fbEmail;
@@ -512,6 +513,7 @@ public class GameManager : MonoBehaviour {
         currentlevel = levels;
         imageframe.SetActive(false);
         internationalcurrentlevel = levels;
+        domcurrentlevel = 0;
         isQuitPopup = false;
         Quiz.text = "international Quiz";
         resetGame();
@@ -992,7 +994,7 @@ public class GameManager : MonoBehaviour {
                 }
             }
         }
-        int ran = UnityEngine.Random.Range(0, 3);
+        int ran = UnityEngine.Random.Range(0, nt.Count);
         OptionsBox[nt[ran]].gameObject.GetComponent<Button>().interactable = true;
     }
 
@@ -1086,6 +1088,7 @@ public class GameManager : MonoBehaviour {
         endscr.SetActive(false);
         if (coin >= 20)
         {
+            displayLevelScr();
             MyQuesIndex = 0;
             anscount = 0;
             if (_QType == QuestionType.QUESTIONIMAGE)
@@ -1738,16 +1741,20 @@ public class GameManager : MonoBehaviour {
                 {
                     fbImageTexture.Add((string)data["leaderData"][i]["fb_id"], result.Texture);
                     MYOBJ.ProfileSprite = result.Texture;
-                    MyTempList.Add(MYOBJ);
-                    if (i + 1 < totalLeaderCnt)
-                    {
-                        loadAllFBImg(i + 1, data);
-                    }
-                    else
-                    {
-                        loading_dis.SetActive(false);
-                        LeaderBoardManager.DisplayLeaderBoard(MyTempList, string.Empty, string.Empty + getTotalCompletedLevel(), myRank, "https://www.facebook.com/evlarixcricket/");
-                    }
+                }
+                else
+                {
+                    MYOBJ.ProfileSprite = new Texture2D(128, 128);
+                }
+                MyTempList.Add(MYOBJ);
+                if (i + 1 < totalLeaderCnt)
+                {
+                    loadAllFBImg(i + 1, data);
+                }
+                else
+                {
+                    loading_dis.SetActive(false);
+                    LeaderBoardManager.DisplayLeaderBoard(MyTempList, string.Empty, string.Empty + getTotalCompletedLevel(), myRank, "https://www.facebook.com/evlarixcricket/");
                 }
             }
            );

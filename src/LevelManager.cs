@@ -23,10 +23,6 @@ public class LevelManager : MonoBehaviour {
     public MainGameType _GameType;
 
     void Start () {
-        ImagelvelData = new int[ImageLevelObj.Length];
-        DomesticLevelData = new int[DomesticLevelObj.Length];
-        InternationalLevelData = new int[InternatonalLevelObj.Length];
-
         _GameType = MainGameType.PICTURE;
         OverAllLevelData = new List<int[]>();
         OverAllLevelData.Add(ImagelvelData);
@@ -35,9 +31,8 @@ public class LevelManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Awake builds the arrays and loads the saved file; Start then runs and replaces the three
-    /// arrays and the list with fresh zeroed ones and resets _GameType to PICTURE, so later code
-    /// works from those new arrays.
+    /// Awake builds the arrays and loads the saved file; Start then runs, rebuilds the list from
+    /// those arrays and resets _GameType to PICTURE.
     /// </summary>
     private void Awake()
     {
@@ -54,8 +49,8 @@ public class LevelManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Rebuilds the flags for the current category from scratch: earlier categories are forced
-    /// fully cleared, the current one gets levels 0..current_Level marked only when TotalAnswer is
+    /// Updates the flags for the current category: earlier categories are forced fully cleared,
+    /// the current one keeps its flags and gets levels 0..current_Level marked when TotalAnswer is
     /// at least 10, and later categories keep their arrays.
     /// </summary>
     public void LevelUnlockCheck(int current_Level , int TotalAnswer)
@@ -67,8 +62,6 @@ public class LevelManager : MonoBehaviour {
         {
             case MainGameType.PICTURE:
                 {
-                    ImagelvelData = new int[ImageLevelObj.Length];
-
                         Debug.Log("ImagelvelData " + DomesticLevelObj.Length +" : "+TotalAnswer +" : "+current_Level);
                     if (TotalAnswer >= 10)
                     {
@@ -90,8 +83,6 @@ public class LevelManager : MonoBehaviour {
                     {
                         ImagelvelData[i] = 1;
                     }
-
-                    DomesticLevelData = new int[DomesticLevelObj.Length];
 
                     Debug.Log("DomesticLevelData " + DomesticLevelObj.Length + " : " + TotalAnswer + " : " + current_Level);
                     if (TotalAnswer >= 10)
@@ -119,7 +110,6 @@ public class LevelManager : MonoBehaviour {
                         Debug.Log("Domestic Levl");
                         DomesticLevelData[i] = 1;
                     }
-                    InternationalLevelData = new int[InternatonalLevelObj.Length];
                     if (TotalAnswer >= 10)
                     {
                         for (int i = 0; i <= current_Level; i++)
@@ -312,8 +302,8 @@ public class LevelManager : MonoBehaviour {
         int ImgCount = 0;
         int DomCount = 0;
         int IntnCount = 0;
-        // Arrays must be at least as long as their level object lists, or these reads throw; a
-        // shorter line in the save file breaks this.
+        // Arrays must be at least as long as their level object lists, or these reads throw;
+        // LoadExistingData copies each saved line into an array of that length.
         for (int i = 1; i < ImageLevelObj.Length; i++)
         {
             Debug.Log("Check ImgData     " + ImagelvelData[i]);
@@ -419,7 +409,10 @@ public class LevelManager : MonoBehaviour {
             }
             if (valid)
             {
-                OverAllLevelData = loadedData;
+                for (int i = 0; i < loadedData.Count; i++)
+                {
+                    Array.Copy(loadedData[i], OverAllLevelData[i], Math.Min(loadedData[i].Length, OverAllLevelData[i].Length));
+                }
             }
         }
 

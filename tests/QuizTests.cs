@@ -92,6 +92,13 @@ public class QuizTests
         Assert.Equal(game.level1dom[0], Harness.Text("quextiontext"));
         Assert.False(Harness.Active("QuestionSprite"));
         Assert.Equal("Chris Gayle", game.OptionsBox[3].transform.GetChild(0).GetComponent<Text>().text);
+
+        Harness.Click("homebtn");
+        Harness.Click("menulevel2");
+        Harness.Click("internationallevel1");
+        Harness.PlayLevel(game, 0);
+        Harness.Click("tryagain");
+        Assert.Equal("International Quiz", Harness.Text("Quiz"));
     }
 
     [Fact]
@@ -185,6 +192,11 @@ public class QuizTests
         Assert.True(Harness.Active("star3"));
         Assert.Equal(2, PlayerPrefs.GetInt("TOTAL_IMAGE_LEVEL_ACTIVE", 1));
         Assert.Contains("AdMob interstitial", Harness.Log);
+
+        Harness.Click("tryagain");
+        Assert.Equal(120, game.coin);
+        Harness.PlayLevel(game, 10);
+        Assert.Equal(120, game.coin);
 
         Harness.Click("next");
         Assert.True(Harness.Pressable("Imagelevel2"));

@@ -32,6 +32,12 @@ public class ServerTests
         Assert.Equal("Player " + id, Harness.Text("fb_text"));
         Assert.Equal("picture of " + id, game.fbimage.sprite.name);
         Assert.Equal("100", Harness.Text("totalcoin"));
+
+        string withoutEmail = NewId();
+        Harness.NewRun(withoutEmail);
+        Environment.SetEnvironmentVariable("FB_USER_EMAIL", null);
+        UnityHost.LoadScene("Quiz");
+        Harness.RunUntil(() => Row(withoutEmail).Contains("1:0:0:100"));
     }
 
     [Fact]
@@ -68,10 +74,11 @@ public class ServerTests
         Save(id, 1000002, "13:11:3:50");
         Save(NewId(), 1000003, "1:0:0:100");
         Save(NewId(), 1000001, "1:0:0:100");
+        Save("guest" + NewId(), 1000000, "1:0:0:100");
         GameManager game = Harness.StartQuiz(id);
         Harness.RunUntil(() => game.coin == 50);
         Harness.Click("leader");
-        Harness.RunUntil(() => GameObject.Find("ProfileObj2") != null);
+        Harness.RunUntil(() => GameObject.Find("ProfileObj3") != null);
         Transform content = GameObject.Find("content").transform;
         Transform first = content.GetChild(0), second = content.GetChild(1), third = content.GetChild(2);
         Assert.Equal(new[] { "1", "1000003" }, new[] { first.GetChild(2).GetComponent<Text>().text, first.GetChild(4).GetComponent<Text>().text });

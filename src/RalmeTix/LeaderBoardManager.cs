@@ -32,8 +32,8 @@ namespace RalmeTix
             Debug.Log("MethodCall");
             _FBLinkstr = FBLink;
 
-            // An empty difficulty string hides the label instead of showing a bare prefix; the
-            // label is never re-enabled here, so a later non-empty call keeps it hidden.
+            // An empty difficulty string hides the label instead of showing a bare prefix.
+            _DifficultyText.gameObject.SetActive(true);
             if(GameDifficulty.Length>0)
                 _DifficultyText.text = "Difficulty :  " + GameDifficulty;
             else

@@ -94,7 +94,7 @@ namespace UnityEngine
     /// <summary>
     /// Starts a GET on construction; texture reads the downloaded image's size.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly Networking.UnityWebRequest request;
         readonly Task task;
@@ -116,6 +116,16 @@ namespace UnityEngine
         public Texture2D texture
         {
             get { return Texture2D.FromImage(request.isHttpError ? null : request.data, url.Substring(url.LastIndexOf('/') + 1)); }
+        }
+
+        public string error
+        {
+            get { return request.error; }
+        }
+
+        public void Dispose()
+        {
+            request.Dispose();
         }
     }
 }

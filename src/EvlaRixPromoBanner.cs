@@ -17,7 +17,7 @@ public class EvlaRixPromoBanner : MonoBehaviour {
     /// Downloaded images are cached by game id for the app run, so a repeat popup for the same game
     /// skips the download.
     /// </summary>
-    static Dictionary<string, Texture2D> fbImageTexture = new Dictionary<string, Texture2D>();
+    static Dictionary<string, Texture2D> promoImageTexture = new Dictionary<string, Texture2D>();
     string redirectGameId = string.Empty;
 
     public enum RESOLUTION_TYPE { portrait, landscape }
@@ -69,9 +69,9 @@ public class EvlaRixPromoBanner : MonoBehaviour {
             // Random.Range with ints excludes the upper bound, so idx stays inside the list.
             int idx = Random.Range(0, gameIDs.Count);
             redirectGameId = gameIDs[idx];
-            Texture2D text = null;
-            if (fbImageTexture.TryGetValue(redirectGameId, out text)) {
-                transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite = Sprite.Create(text, new Rect(0, 0, text.width, text.height), new Vector2(0.5f, 0.5f), 100);
+            Texture2D texture = null;
+            if (promoImageTexture.TryGetValue(redirectGameId, out texture)) {
+                transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
                 transform.localScale = new Vector3(1, 1, 1);
                 transform.GetChild(0).GetComponent<Animator>().Play("scaleup");
             }
@@ -133,8 +133,8 @@ public class EvlaRixPromoBanner : MonoBehaviour {
         Texture2D temp = null;
         // Only the first texture for an id is cached; a later download for the same id is shown
         // but not stored.
-        if (!fbImageTexture.TryGetValue(gId, out temp)) {
-            fbImageTexture.Add(gId, www.texture);
+        if (!promoImageTexture.TryGetValue(gId, out temp)) {
+            promoImageTexture.Add(gId, www.texture);
         }
        
         transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100);

@@ -56,7 +56,7 @@ public static class Harness
         Environment.SetEnvironmentVariable("FB_USER_EMAIL", fbId == null ? null : fbId + "@example.com");
         SetStatic(typeof(GameManager), "isIntroFirst", false);
         SetStatic(typeof(EvlaRixPromoBanner), "gameIDs", null);
-        SetStatic(typeof(EvlaRixPromoBanner), "fbImageTexture", new Dictionary<string, Texture2D>());
+        SetStatic(typeof(EvlaRixPromoBanner), "promoImageTexture", new Dictionary<string, Texture2D>());
         Scenes.Register();
     }
 

@@ -489,7 +489,7 @@ public class GameManager : MonoBehaviour {
                 break;
 
         }
-        DisplaYnext();
+        DisplayNext();
         admob.bannerVisisble(true);
         admob.RequestInterstitial();
     }
@@ -707,7 +707,7 @@ public class GameManager : MonoBehaviour {
                 break;
 
         }
-        DisplaYnext();
+        DisplayNext();
         admob.bannerVisisble(true);
         admob.RequestInterstitial();
     }
@@ -937,7 +937,7 @@ public class GameManager : MonoBehaviour {
                 break;
 
         }
-        DisplaYnext();
+        DisplayNext();
         admob.bannerVisisble(true);
         admob.RequestInterstitial();
     }
@@ -1074,7 +1074,7 @@ public class GameManager : MonoBehaviour {
         if (MyQuesIndex < 10)
         {
             audiomanager.player("next");
-            DisplaYnext();
+            DisplayNext();
         }
         else
         {
@@ -1121,7 +1121,7 @@ public class GameManager : MonoBehaviour {
         displayLevelScr();
 
     }
-    void DisplaYnext()
+    void DisplayNext()
     {
         if (_QType == QuestionType.QUESTIONIMAGE)
         {

@@ -142,7 +142,7 @@ public class LevelManager : MonoBehaviour {
         LevelCheckInit(OverAllLevelData);
         // Saved after LevelCheckInit so the file includes the flags it back-fills for earlier
         // categories.
-        LoadDatatoFile(OverAllLevelData);
+        SaveDataToFile(OverAllLevelData);
 
         LoadLevel();
     }
@@ -425,7 +425,7 @@ public class LevelManager : MonoBehaviour {
     /// Writes one line per category in list order, values joined with commas, overwriting the
     /// previous file.
     /// </summary>
-    public void LoadDatatoFile( List<int[]> MyOverAllData)
+    public void SaveDataToFile( List<int[]> MyOverAllData)
     {
         string[] lines = new string[MyOverAllData.Count];
         for (int i = 0; i < MyOverAllData.Count; i++)

@@ -171,7 +171,6 @@ public class GameManager : MonoBehaviour {
     {
         if (FB.IsLoggedIn)
         {
-            AccessToken aToken = AccessToken.CurrentAccessToken;
             FB.API("/me?fields=id,name,email", HttpMethod.GET, LoginCallback2);
 
         }
@@ -266,7 +265,7 @@ public class GameManager : MonoBehaviour {
 
     bool isQuitPopup;
     public void Update() {
-        if (Input.GetKey(KeyCode.Escape) && Input.GetKey(KeyCode.Escape) && isQuitPopup) {
+        if (Input.GetKey(KeyCode.Escape) && isQuitPopup) {
             exitPopup.startPopup();
         }
     }
@@ -1524,11 +1523,11 @@ public class GameManager : MonoBehaviour {
 
     private void getHighScoreFromServer()
     {
-        GetUserData USERDATA = new GetUserData();
-        USERDATA.request = "getLeaderBoard";
-        USERDATA.fbId = this.USERDATA.fbId;
-        USERDATA.tableName = "cricketiq";
-        string json = JsonUtility.ToJson(USERDATA);
+        GetUserData leaderBoardRequest = new GetUserData();
+        leaderBoardRequest.request = "getLeaderBoard";
+        leaderBoardRequest.fbId = this.USERDATA.fbId;
+        leaderBoardRequest.tableName = "cricketiq";
+        string json = JsonUtility.ToJson(leaderBoardRequest);
         hTTP.callServer(json);
     }
     public void resetGame()
@@ -1629,7 +1628,7 @@ public class GameManager : MonoBehaviour {
                     }
 
                     MyTempList = new List<LeaderBoardObj>();
-                    totalLeaderCnt = (int)data["leaderData"].Count;
+                    totalLeaderCnt = data["leaderData"].Count;
                     if (totalLeaderCnt > 0)
                     {
                         loadAllFBImg(0, data);

@@ -327,9 +327,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Praveen Kumar", "Lasith Malinga", "Harbhajan Singh", "Sunil Narine");
                 AddToList("10", "12", "4", "17");
                 AddToList("6", "7", "8", "10");
-                CurrentString = new string[level1dom.Length];
                 CurrentString = level1dom;
-                Currentlevelstring = new string[answer1lvl.Length];
                 Currentlevelstring = answer1lvl;
                 break;
 
@@ -345,9 +343,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Shane Watson", "Lokesh Rahul", "Kane Williamson", "Rishabh Pant");
                 AddToList("Mumbai Indians", "Kings XI Punjab", "Chennai Super Kings", "Delhi Daredevil");
                 AddToList("Rashid Khan", "Bhuvaneshwar Kumar", "Hardik Pandya", "Andrew Tye");
-                CurrentString = new string[level2dom.Length];
                 CurrentString = level2dom;
-                Currentlevelstring = new string[answer2lvl.Length];
                 Currentlevelstring = answer2lvl;
                 break;
 
@@ -362,9 +358,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Tom Moody", "Craig Mcmillan", "John Moody", "Yograj Singh");
                 AddToList("None of these", "IS Bindra", "N.Srinivasan", "GMR Group");
                 AddToList("Harbhajan Singh", "Ishant sharma", "L.balaji", "Bhuvneshwar kumar");
-                CurrentString = new string[level3dom.Length];
                 CurrentString = level3dom;
-                Currentlevelstring = new string[answer3lvl.Length];
                 Currentlevelstring = answer3lvl;
                 break;
 
@@ -379,9 +373,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Robin Uthappa", "David Warner", "Chris Gayle", "Sachin Tendulkar");
                 AddToList("M.S. Dhoni", "Yusuf Pathan", "Suresh Raina", "Manish Pandey");
                 AddToList("Delhi", "Hyderabad", "Mumbai", "Pune");
-                CurrentString = new string[level4dom.Length];
                 CurrentString = level4dom;
-                Currentlevelstring = new string[answer4lvl.Length];
                 Currentlevelstring = answer4lvl;
                 break;
 
@@ -396,9 +388,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Ben Stokes", "Tymal Mills", "Pat Cummins", "none of the above");
                 AddToList("ipl 11", "ipl 10", "ipl 12", "ipl 13");
                 AddToList("Mohit Sharma", "Bhuvneswar Kumar", "Dwayne Bravo", "Amit Mishra");
-                CurrentString = new string[level5dom.Length];
                 CurrentString = level5dom;
-                Currentlevelstring = new string[answer5lvl.Length];
                 Currentlevelstring = answer5lvl;
                 break;
 
@@ -413,9 +403,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Adidas", "Pepsi", "Uniqlo", "Reebok");
                 AddToList("Abhishek Nayar", "Brendon Mccullam", "Chris Gayle", "AB Devilliers");
                 AddToList("Pune Warriors", "Delhi Daredevils", "Rajasthan Royals", "Kolkata Knight Riders");
-                CurrentString = new string[level6dom.Length];
                 CurrentString = level6dom;
-                Currentlevelstring = new string[answer6lvl.Length];
                 Currentlevelstring = answer6lvl;
                 break;
 
@@ -430,9 +418,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("100", "125", "107", "117");
                 AddToList("chennai super kings", "rajasthan royals", "deccan charges", "mumbai indians");
                 AddToList("gilchrist", "hayden", "sachin", "Marsh");
-                CurrentString = new string[level7dom.Length];
                 CurrentString = level7dom;
-                Currentlevelstring = new string[answer7lvl.Length];
                 Currentlevelstring = answer7lvl;
                 break;
 
@@ -447,9 +433,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("durban", "basin reserve", "Lord's", "Johannesburg");
                 AddToList("Shane Bond.", "Adam Gilchrist", "Virat Kohli", "RP Singh");
                 AddToList("123", "76", "154", "l58");
-                CurrentString = new string[level8dom.Length];
                 CurrentString = level8dom;
-                Currentlevelstring = new string[answer8lvl.Length];
                 Currentlevelstring = answer8lvl;
                 break;
 
@@ -464,9 +448,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("115m", "117m", "119.5m", "118.5m");
                 AddToList("8", "6", "10", "7");
                 AddToList("Yuvraj", "Yusuf Pathan", "Symonds", "Hayden");
-                CurrentString = new string[level9dom.Length];
                 CurrentString = level9dom;
-                Currentlevelstring = new string[answer9lvl.Length];
                 Currentlevelstring = answer9lvl;
                 break;
 
@@ -481,9 +463,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("andrew flintoff", "dmitri mascarenus", "kevin peterson", "paul collingwood");
                 AddToList("Sanath Jaysuriya", "Gautam Gambhir", "Shaun Marsh", "Yusuf Pathan");
                 AddToList("delhi daredevils", "rajasthan royals", "deccan chagers", "mumbai indians");
-                CurrentString = new string[level10dom.Length];
                 CurrentString = level10dom;
-                Currentlevelstring = new string[answer10lvl.Length];
                 Currentlevelstring = answer10lvl;
                 break;
 
@@ -536,9 +516,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("74", "79", "94", "84");
                 AddToList("England", "Pakistan", "South Africa", "East Africa");
                 AddToList("253", "256", "261", "157");
-                CurrentString = new string[level1international.Length];
                 CurrentString = level1international;
-                Currentlevelstring = new string[international_answer1lvl.Length];
                 Currentlevelstring = international_answer1lvl;
                 break;
 
@@ -554,9 +532,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Chetan Sharma", "Jalal-ud-din", "Bruce Reid", "Wasim Akram");
                 AddToList("Chris Harris", "Geoff Allot", "Shane Warne", "Both b and c");
                 AddToList("59", "64", "62", "52");
-                CurrentString = new string[level2international.Length];
                 CurrentString = level2international;
-                Currentlevelstring = new string[international_answer2lvl.Length];
                 Currentlevelstring = international_answer2lvl;
                 break;
 
@@ -572,9 +548,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Sunil Gavaskar", "Ravi Shastri", "Dilip Vengsarkar", "Kapil Dev");
                 AddToList("Rohan Kanhai", "Lawrence Rowe", "Clive Lloyd", "Vivian Richards");
                 AddToList("175 not out", "166", "100", "42");
-                CurrentString = new string[level3international.Length];
                 CurrentString = level3international;
-                Currentlevelstring = new string[international_answer3lvl.Length];
                 Currentlevelstring = international_answer3lvl;
                 break;
 
@@ -590,9 +564,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Andrew Strauss", "Yuvraj Singh", "Christopher Gayle", "Tilakaratne Dilshan");
                 AddToList("Australia", "West Indies", "New Zealand", "India");
                 AddToList("Virender Sehwag", "Mahendra Singh Dhoni", "Sachin Tendulkar", "Andrew Flintoff");
-                CurrentString = new string[level4international.Length];
                 CurrentString = level4international;
-                Currentlevelstring = new string[international_answer4lvl.Length];
                 Currentlevelstring = international_answer4lvl;
                 break;
 
@@ -608,9 +580,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Graham Gooch", "Sunil Gavaskar", "Brian Lara", "Don Bradman");
                 AddToList("Sunil Gavaskar", "Don Bradman", "Kumar Sangakkara", "Hanif Mohammad");
                 AddToList("V. V. S. Laxman", "Mohamed Yusuf", "Rahul Dravid", "Steve Waugh");
-                CurrentString = new string[level5international.Length];
                 CurrentString = level5international;
-                Currentlevelstring = new string[international_answer5lvl.Length];
                 Currentlevelstring = international_answer5lvl;
                 break;
 
@@ -626,9 +596,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Pear", "Apple", "Mango", "Grapes");
                 AddToList("M Muralitharan", "SK Warne", "A Kumble", "GD McGrath");
                 AddToList("Charlie II", "Edward IV", "Charles I", "Edward V");
-                CurrentString = new string[level6international.Length];
                 CurrentString = level6international;
-                Currentlevelstring = new string[international_answer6lvl.Length];
                 Currentlevelstring = international_answer6lvl;
                 break;
 
@@ -645,9 +613,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("Sachin Tendulkar", "Sourav Ganguly", "Anil Kumble", "Ajay Ratra");
                 AddToList("Shane Warne", "Muthia Murlitharan", "Kapil Dev", "Dennis Lillee");
                 AddToList("Sri Lanka", "England", "India", "Australia");
-                CurrentString = new string[level7international.Length];
                 CurrentString = level7international;
-                Currentlevelstring = new string[international_answer7lvl.Length];
                 Currentlevelstring = international_answer7lvl;
                 break;
 
@@ -663,9 +629,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("London", "Cape town", "Sydney", "Dubai");
                 AddToList("1909", "1953", "1960", "1877");
                 AddToList("Champions Trophy", "World Cricket League", "Under-19 Cricket World Cup", "Syed Mushtaq Ali Trophy");
-                CurrentString = new string[level8international.Length];
                 CurrentString = level8international;
-                Currentlevelstring = new string[international_answer8lvl.Length];
                 Currentlevelstring = international_answer8lvl;
                 break;
 
@@ -681,9 +645,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("1869", "1860", "1863", "1864");
                 AddToList("India", "South Africa", "Australia", "West Indies");
                 AddToList("Sachin Tendulkar", "Anil Kumble", "Sunil Gavaskar", "Rahul Dravid");
-                CurrentString = new string[level9international.Length];
                 CurrentString = level9international;
-                Currentlevelstring = new string[international_answer9lvl.Length];
                 Currentlevelstring = international_answer9lvl;
                 break;
 
@@ -699,9 +661,7 @@ public class GameManager : MonoBehaviour {
                 AddToList("India", "New zealand ", "South africa", "Zimbabwe");
                 AddToList("Ajit Wadekar", "rohit sharma", "Vinoo Mankad", "Munaf Patel");
                 AddToList("Vijay Hazare", "C K Nayudu", "Lala Amarnath", "Vijay Merchant");
-                CurrentString = new string[level10international.Length];
                 CurrentString = level10international;
-                Currentlevelstring = new string[international_answer10lvl.Length];
                 Currentlevelstring = international_answer10lvl;
                 break;
 
@@ -764,7 +724,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("Praveen Kumar", "Pragyan Ojha", "Manoj Tiwary", "Munaf Patel");
                 AddToList("Shane Bond.", "Jacob Oram", "Kyle Mills", "Stephen Fleming");
 
-                CurrentSprite = new Sprite[Level1Images.Length];
                 CurrentSprite = Level1Images;
 
                 break;
@@ -781,7 +740,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("Devendra Bishoo", "Chris Gayle", "Andre Russell", "Sunil Narine");
                 AddToList("Subramaniam Badrinath", "Anirudha Srikkanth", "Manvinder Bisla", "Lakshmipathy Balaji");
                 AddToList("Shivnarine Chanderpaul", "Denesh Ramdin", "Viv Richards", "Clive Lloyd");
-                CurrentSprite = new Sprite[Level2Images.Length];
                 CurrentSprite = Level2Images;
                 break;
 
@@ -796,7 +754,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("anil kumble", "rahul dravid", "V. V. S. Laxman", "virat kohli");
                 AddToList("MS Dhoni", "Ajinkya Rahane", "Rohit Sharma", "Shikhar Dhawan");
                 AddToList("Umar Gul", "Jack Leach", "James Hildreth", "Dale Steyn");
-                CurrentSprite = new Sprite[Level3Images.Length];
                 CurrentSprite = Level3Images;
                 break;
 
@@ -811,7 +768,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("yusaf pathan", "irfan pathan", "S. Sreesanth", "zaheer khan");
                 AddToList("matthew Hayden", "glenn McGrath", "justin Langer", "jason gillespie");
                 AddToList("sourav gangluly", "zaheer Khan", "virender Sehwag", "ms Dhoni");
-                CurrentSprite = new Sprite[Level4Images.Length];
                 CurrentSprite = Level4Images;
                 break;
 
@@ -826,7 +782,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("herschelle Gibbs", "jonty rhodes", "graeme Smith", "hansie Cronje");
                 AddToList("michael Clarke", "david Warner", "mitchell Starc", "mitchell johnson");
                 AddToList("wasim jaffer", "Zaheer Khan", "Subramaniam Badrinath", "Armaan Jaffer");
-                CurrentSprite = new Sprite[Level5Images.Length];
                 CurrentSprite = Level5Images;
                 break;
 
@@ -841,7 +796,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("heino Kuhn", "junior Dala", "kagiso Rabada", "lungi ngidi");
                 AddToList("sharne warne", "ricky Ponting", "muttiah Muralitharan", "adam Gilchrist");
                 AddToList("sohail tanvir", "mohammad Hafeez", "shoaib Malik", "umar Akmal");
-                CurrentSprite = new Sprite[Level6Images.Length];
                 CurrentSprite = Level6Images;
                 break;
 
@@ -856,7 +810,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("joe Root", "james anderson", "marvan atapattu", "ian Bell");
                 AddToList("s. Sreesanth", "mohammad kaif", "virender Sehwag", "munaf Patel");
                 AddToList("shane Bond", "daniel Vettori", "jacob Oram", "ms dhoni");
-                CurrentSprite = new Sprite[Level7Images.Length];
                 CurrentSprite = Level7Images;
                 break;
 
@@ -871,7 +824,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("nathan mcsweeney", "james anderson", "glenn McGrath", "joe Root");
                 AddToList("nayan mongia", "manoj Prabhakar", "javagal Srinath", "munaf Patel");
                 AddToList("shane Bond", "steve smith", "glenn Maxwell", "sunil Narine");
-                CurrentSprite = new Sprite[Level8Images.Length];
                 CurrentSprite = Level8Images;
                 break;
 
@@ -886,7 +838,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("shivnarine Chanderpaul", "ramnaresh sarwan", "darren Bravo", "sulieman Benn");
                 AddToList("darren Bravo", "rangana herath", "andy Bichel", "munaf Patel");
                 AddToList("Shane Bond", "Daniel Vettori", "Kyle Mills", "Suresh raina");
-                CurrentSprite = new Sprite[Level9Images.Length];
                 CurrentSprite = Level9Images;
                 break;
 
@@ -901,7 +852,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("robin singh", "james anderson", "ajay Jadeja", "venkatesh Prasad");
                 AddToList("ambati Rayudu", "rohit sharma", "yuvraj Singh", "munaf Patel");
                 AddToList("shane Bond", "kane Williamson", "ross taylor", "trent Boult");
-                CurrentSprite = new Sprite[Level10Images.Length];
                 CurrentSprite = Level10Images;
                 break;
 
@@ -916,7 +866,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("shoaib akhtar", "shoaib malik", "mohammad Hafeez", "munaf Patel");
                 AddToList("albie Morkel", "morne Morkel", "shoaib malik", "jacques Kallis");
                 AddToList("virender sehwag", "sourav Ganguly", "gautam Gambhir", "rahul Dravid");
-                CurrentSprite = new Sprite[Level11Images.Length];
                 CurrentSprite = Level11Images;
                 break;
 
@@ -931,7 +880,6 @@ public class GameManager : MonoBehaviour {
                 AddToList("ms Dhoni", "yurvraj singh", "andy bichel", "suresh raina");
                 AddToList("yuzvendra chahal", "james anderson", "yuzvendra chahal", "axer patel");
                 AddToList("axer patel", "zaheer khan", "sunil Narine", "munaf Patel");
-                CurrentSprite = new Sprite[Level12Images.Length];
                 CurrentSprite = Level12Images;
                 break;
 
